@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class CreditsScreenControl : MenuButton
+{
+	
+	protected override void Callback()
+	{
+		UnityEngine.Object.Destroy(gameObject);
+	}
+}

@@ -1,0 +1,95 @@
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+using UnityEngine.SocialPlatforms.GameCenter;
+using System.Collections.Generic;
+
+public class GameCenterControl : MonoBehaviour
+{
+	public string LeaderBoards;
+	public List<string> AchievementDescriptions;
+	public List<string> AchievementsCompleted;
+
+	protected GameCenterPlatform GameCenterInstance;
+	public bool bDevMode = true;
+
+	public GameCenterControl ()
+	{
+
+	}
+
+	public void Something(bool bVal)
+	{
+
+	}
+
+	public void AchievementCheck(bool bVal)
+	{
+
+	}
+	
+	public void Setup(bool bSuccess)
+	{
+		if (bDevMode){
+			GameCenterPlatform.ResetAllAchievements (Something);	
+		}
+		if (bSuccess) {
+			LoadAchievementDescriptions();
+			LoadCompletedAchievements ();
+		}
+	}
+
+	public void OpenLeaderBoards()
+	{
+
+	}
+
+	public void SavePointsToGameCenter(int iPointsVal)
+	{
+
+	}
+
+	public void OpenAchievements()
+	{
+	}
+
+	private void LoadAchievementDescriptions()
+	{
+		Social.LoadAchievementDescriptions (AcquireAchievementDescriptions);
+	}
+
+	private void AcquireAchievementDescriptions (IAchievementDescription[] descriptions)
+	{
+		foreach (IAchievementDescription description in descriptions) {
+			AchievementDescriptions.Add (description.id);
+		}
+	}
+	
+	private void LoadCompletedAchievements()
+	{
+		Social.LoadAchievements (AcquireCompletedAchievements);
+	}
+
+	private void AcquireCompletedAchievements (IAchievement[] Achieve)
+	{
+		foreach (IAchievement Achievement in Achieve) {
+			AchievementsCompleted.Add (Achievement.id);		
+		}
+	}
+
+	public void ReportNewAchievement(string NewID)
+	{
+
+	}
+	// Use this for initialization
+	void Awake () {
+		DontDestroyOnLoad(gameObject);
+		AchievementDescriptions = new List<string>();
+		AchievementsCompleted = new List<string>();
+
+
+	}
+	
+	void Start () {
+	}
+
+}

@@ -1,0 +1,13 @@
+public enum AchievementId
+{
+    HighScore,
+    Invincible,
+    Marksman,
+    Pandamonium,
+    Pandemic,
+    Ninjageddon,
+    JackInTheBox,
+    JackOfAllTrade,
+    JackBauer,
+    LuftBallons
+}

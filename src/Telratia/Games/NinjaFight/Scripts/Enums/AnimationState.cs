@@ -1,0 +1,7 @@
+public enum AnimationState
+{
+    Playing,
+    Paused,
+    Stopped,
+    Finished
+}

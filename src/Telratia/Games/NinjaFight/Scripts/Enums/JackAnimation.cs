@@ -1,0 +1,9 @@
+public enum JackAnimation
+{
+    Running,
+    Jumping,
+    Dying,
+    Charging,
+    BossRunning,
+    UltimateShot
+}

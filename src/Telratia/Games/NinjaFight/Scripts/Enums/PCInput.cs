@@ -1,0 +1,5 @@
+public enum PCInput
+{
+    Mouse,
+    GamePad
+}

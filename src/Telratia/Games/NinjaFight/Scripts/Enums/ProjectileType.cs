@@ -1,0 +1,7 @@
+public enum ProjectileType
+{
+    Bullet,
+    Missile,
+    NinjaStar,
+    Laser
+}

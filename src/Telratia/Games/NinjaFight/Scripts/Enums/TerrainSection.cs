@@ -1,0 +1,6 @@
+public enum TerrainSection
+{
+    Street,
+    Woods,
+    Boss
+}

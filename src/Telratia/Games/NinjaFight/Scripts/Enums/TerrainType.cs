@@ -1,0 +1,7 @@
+public enum TerrainType
+{
+    Foreground,
+    Midground,
+    Background,
+    NearForeground
+}
