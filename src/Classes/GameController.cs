@@ -345,7 +345,7 @@ public class GameController : MonoBehaviour
 
     protected string GetAchievementName(AchievementId id)
     {
-        return string.Empty;
+        return id.ToString();
     }
 
     protected GameCenterControl GameCenterScript;
@@ -417,6 +417,7 @@ public class GameController : MonoBehaviour
         }
 
         Debug.Log("ACHIEVEMENT UNLOCKED: " + id);
+        GameCenterScript.ReportNewAchievement(GetAchievementName(id));
 
         switch (id)
         {

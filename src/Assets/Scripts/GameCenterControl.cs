@@ -40,16 +40,17 @@ public class GameCenterControl : MonoBehaviour
 
 	public void OpenLeaderBoards()
 	{
-
+		Social.ShowLeaderboardUI();
 	}
 
 	public void SavePointsToGameCenter(int iPointsVal)
 	{
-
+		Social.ReportScore(iPointsVal, LeaderBoards, Something);
 	}
 
 	public void OpenAchievements()
 	{
+		Social.ShowAchievementsUI();
 	}
 
 	private void LoadAchievementDescriptions()
@@ -78,7 +79,7 @@ public class GameCenterControl : MonoBehaviour
 
 	public void ReportNewAchievement(string NewID)
 	{
-
+		Social.ReportProgress(NewID, 100.0, AchievementCheck);
 	}
 	// Use this for initialization
 	void Awake () {
@@ -90,6 +91,7 @@ public class GameCenterControl : MonoBehaviour
 	}
 	
 	void Start () {
+		Social.localUser.Authenticate(Setup);
 	}
 
 }

@@ -134,7 +134,7 @@ public class TerrainAssetControl : MonoBehaviour
 		
 		JackPowerup enumResult = GameControlScript.CanSpawnLetter();
 
-		if (enumResult != JackPowerup.NoneFound) // if a letter was found, then that letter can spawn
+		if (enumResult != JackPowerup.None_00) // if a letter was found, then that letter can spawn
 		{
 			GameObject newLetter = (GameObject)Instantiate(PowerupPrefab, PowerupPosition.position, Quaternion.identity);
 			newLetter.transform.parent = transform;
