@@ -170,11 +170,11 @@ namespace UnityEngine
 			foreach (GameObject g in tree)
 			{
 				Transform t = g.transform, ct = ((GameObject)map[g]).transform;
+				if (g != this)
+					ct.SetParent((Transform)map[t.parentTransform]);
 				ct.localPosition = t.localPosition;
 				ct.localRotation = t.localRotation;
 				ct.localScale = t.localScale;
-				if (g != this)
-					ct.SetParent((Transform)map[t.parentTransform]);
 				for (int i = 1; i < g.components.Count; i++)
 					g.components[i].CopyTo((Component)map[g.components[i]], map);
 			}
