@@ -18,7 +18,7 @@ namespace UnityEngine
 			set { SetParent(value); }
 		}
 
-		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
+		internal Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 
 		Vector3 lossyScale
 		{
@@ -141,7 +141,7 @@ namespace UnityEngine
 		public bool isTrigger;
 
 		// The nearest Rigidbody on this object or a parent
-		public Rigidbody attachedRigidbody
+		internal Rigidbody attachedRigidbody
 		{
 			get
 			{
@@ -196,7 +196,6 @@ namespace UnityEngine
 	public class Collision
 	{
 		public GameObject gameObject;
-		public Collider collider;
 	}
 
 	public struct RaycastHit
@@ -320,8 +319,8 @@ namespace UnityEngine
 				}
 				else
 				{
-					Host.SendAll(a.gameObject, "OnCollisionEnter", new Collision { gameObject = b.gameObject, collider = b });
-					Host.SendAll(b.gameObject, "OnCollisionEnter", new Collision { gameObject = a.gameObject, collider = a });
+					Host.SendAll(a.gameObject, "OnCollisionEnter", new Collision { gameObject = b.gameObject });
+					Host.SendAll(b.gameObject, "OnCollisionEnter", new Collision { gameObject = a.gameObject });
 				}
 			}
 		}

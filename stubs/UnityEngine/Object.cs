@@ -24,7 +24,6 @@ namespace UnityEngine
 
 		public override bool Equals(object other) { return other is Object ? this == (Object)other : other == null && destroyed; }
 		public override int GetHashCode() { return base.GetHashCode(); }
-		public override string ToString() { return name; }
 
 		public static Object Instantiate(Object original)
 		{
