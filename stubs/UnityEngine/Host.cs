@@ -16,7 +16,7 @@ namespace UnityEngine
 		static int FrameCount;
 		static double ScaledTime;
 
-		public const float FrameTime = 0.02f;
+		const float FrameTime = 0.02f;
 		public static RuntimePlatform Platform = RuntimePlatform.WindowsPlayer;
 		public static readonly List<string> Log = new List<string>();
 		public static Action<string> OnLog;

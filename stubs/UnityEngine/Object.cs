@@ -20,7 +20,6 @@ namespace UnityEngine
 			return ReferenceEquals(a, b);
 		}
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public static implicit operator bool(Object o) { return !IsNull(o); }
 
 		public override bool Equals(object other) { return other is Object ? this == (Object)other : other == null && destroyed; }
 		public override int GetHashCode() { return base.GetHashCode(); }
@@ -61,7 +60,6 @@ namespace UnityEngine
 		internal bool prefab;
 		string tagName = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
 
 		public GameObject(string name)
 		{
