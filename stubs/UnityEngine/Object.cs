@@ -60,7 +60,6 @@ namespace UnityEngine
 		internal bool prefab;
 		string tagName = "Untagged";
 
-
 		public GameObject(string name)
 		{
 			this.name = name;
