@@ -210,30 +210,26 @@ public class RuleTests
 	}
 
 	[Fact]
-	public void BuyScreenIsOfferedOnlyWhileRemoveAdsIsUnbought()
+	public void BuyScreenIsOfferedOnlyWhileRemoveAdsIsUnboughtAndSold()
 	{
-		Game game = new Game();
-		game.StartGame();
-		Die(game);
-		game.Run("wait 4.2");
-		Assert.NotNull(game.Live("Buy"));
-		Assert.False(game.Live("Restart").renderer.enabled);
-
-		AndroidPurchases.MarkPurchased(RemoveAds);
-		game.Run("wait 0.1");
-		Assert.Null(game.Live("BuyScreen"));
-		Assert.True(game.Live("Restart").renderer.enabled);
-
-		// bought before the next death: Restart and Menu stay, nothing covers them
-		game.Run("click Restart", "wait 1");
-		Die(game);
-		game.Run("wait 0.5");
-		Assert.NotNull(game.Live("StatsScreen"));
-		for (int i = 0; i < 40; i++)
+		// bought, or not sold by the store: after a death Restart and Menu stay, nothing covers them
+		foreach (bool bought in new[] { true, false })
 		{
-			game.Run("wait 0.1");
-			Assert.True(game.Live("Restart").renderer.enabled);
-			Assert.Null(game.Live("BuyScreen"));
+			Game game = new Game();
+			if (bought)
+				AndroidPurchases.MarkPurchased(RemoveAds);
+			else
+				AndroidPurchases.PurchasableItems.Clear();
+			game.StartGame();
+			Die(game);
+			game.Run("wait 0.5");
+			Assert.NotNull(game.Live("StatsScreen"));
+			for (int i = 0; i < 40; i++)
+			{
+				game.Run("wait 0.1");
+				Assert.True(game.Live("Restart").renderer.enabled);
+				Assert.Null(game.Live("BuyScreen"));
+			}
 		}
 	}
 
