@@ -119,17 +119,13 @@ namespace UnityEngine
 		Material own;
 
 		// Each renderer has its own copy
-		public Material material
-		{
-			get { return own ?? (own = new Material()); }
-			set { own = value; }
-		}
+		public Material material { get { return own ?? (own = new Material()); } }
 
 		internal override void CopyTo(Component copy, Dictionary<object, object> map)
 		{
 			Renderer r = (Renderer)copy;
 			r.enabled = enabled;
-			r.material = material.Copy();
+			r.own = material.Copy();
 		}
 	}
 

@@ -26,9 +26,8 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original)
 		{
-			GameObject source = original as GameObject ?? ((Component)original).gameObject;
-			GameObject copy = source.Copy(source.transform.position, source.transform.rotation, out Dictionary<object, object> map);
-			return (Object)map[original];
+			Transform t = (original as GameObject ?? ((Component)original).gameObject).transform;
+			return Instantiate(original, t.position, t.rotation);
 		}
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
@@ -143,7 +142,7 @@ namespace UnityEngine
 		}
 
 		// A complete copy of this object and its children, then woken
-		internal GameObject Copy(Vector3 position, Quaternion rotation, out Dictionary<object, object> map)
+		internal void Copy(Vector3 position, Quaternion rotation, out Dictionary<object, object> map)
 		{
 			map = new Dictionary<object, object>();
 			List<GameObject> tree = transform.Tree();
@@ -182,7 +181,6 @@ namespace UnityEngine
 					if (g.live)
 						foreach (Component c in g.components.ToArray())
 							(c as Behaviour)?.Wake();
-			return root;
 		}
 	}
 
