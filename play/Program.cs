@@ -103,7 +103,7 @@ public static class Program
 		return float.Parse(word, NumberStyles.Float, CultureInfo.InvariantCulture);
 	}
 
-	// Every active text and every visible renderer, with its screen position
+	// Every active text and every visible renderer (enabled, not fully clear), with its screen position
 	static void Show()
 	{
 		Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "level {0}, {1:F2} s", Application.loadedLevel, Time.timeSinceLevelLoad));
@@ -111,7 +111,7 @@ public static class Program
 		{
 			TextMesh text = g.GetComponent<TextMesh>();
 			Renderer r = g.renderer;
-			if (!Live(g) || text == null && (r == null || !r.enabled))
+			if (!Live(g) || text == null && (r == null || !r.enabled || r.material.color.a <= 0f))
 				continue;
 			Vector3 p = Camera.main != null ? Host.ScreenPosition(g.transform.position) : g.transform.position;
 			string words = text != null ? " \"" + text.text.Replace("\n", " / ") + "\"" : "";
