@@ -17,38 +17,38 @@ public class RuleTests
 		GameController gc = game.Find<GameController>();
 
 		Repeat(4, gc.Collect_Ninja);
-		Assert.Equal("", Text(game, "Multiplier"));
+		Assert.Equal("", game.Text("Multiplier"));
 		gc.Collect_Ninja();
-		Assert.Equal("x2", Text(game, "Multiplier"));
+		Assert.Equal("x2", game.Text("Multiplier"));
 		Repeat(9, () => gc.Collect_Balloon(true));
-		Assert.Equal("x2", Text(game, "Multiplier"));
+		Assert.Equal("x2", game.Text("Multiplier"));
 		gc.Collect_Balloon(false);
-		Assert.Equal("x3", Text(game, "Multiplier"));
-		int points = int.Parse(Text(game, "Points"));
+		Assert.Equal("x3", game.Text("Multiplier"));
+		int points = game.Points;
 		gc.AddPoints(100);
-		Assert.Equal(points + 300, int.Parse(Text(game, "Points")));
+		Assert.Equal(points + 300, game.Points);
 
 		// 47 ninjas and 12 balloons would make x12
 		Repeat(42, gc.Collect_Ninja);
 		Repeat(2, () => gc.Collect_Balloon(true));
-		Assert.Equal("x10", Text(game, "Multiplier"));
-		points = int.Parse(Text(game, "Points"));
+		Assert.Equal("x10", game.Text("Multiplier"));
+		points = game.Points;
 		gc.AddPoints(100);
-		Assert.Equal(points + 1000, int.Parse(Text(game, "Points")));
+		Assert.Equal(points + 1000, game.Points);
 
 		// a ninja runs into Jack
 		GameObject ninja = gc.SpawnRecycledEnemy();
 		ninja.transform.position = gc.PlayerScript.transform.position;
 		game.Run("wait 0.1");
 		Assert.Equal("110001", Hearts(game));
-		Assert.Equal("", Text(game, "Multiplier"));
+		Assert.Equal("", game.Text("Multiplier"));
 
 		// the counts start again from the hit
 		Repeat(3, gc.Collect_Ninja);
 		Repeat(8, () => gc.Collect_Balloon(true));
-		Assert.Equal("", Text(game, "Multiplier"));
+		Assert.Equal("", game.Text("Multiplier"));
 		Repeat(2, gc.Collect_Ninja);
-		Assert.Equal("x2", Text(game, "Multiplier"));
+		Assert.Equal("x2", game.Text("Multiplier"));
 	}
 
 	[Fact]
@@ -94,14 +94,14 @@ public class RuleTests
 		GameController gc = game.Find<GameController>();
 		Transform jack = gc.PlayerScript.transform;
 		game.Run("wait 0.6");
-		int points = int.Parse(Text(game, "Points"));
+		int points = game.Points;
 
 		// a bin under Jack at the top of his jump
 		game.Run("key Space", "wait 0.45");
 		GameObject bin = gc.SpawnRecycledObstacle(false);
 		bin.transform.position = new Vector3(jack.position.x, -225f, 0f);
 		game.Run("wait 0.6");
-		Assert.Equal(points + 50, int.Parse(Text(game, "Points")));
+		Assert.Equal(points + 50, game.Points);
 		Assert.False(bin.renderer.enabled);
 		Assert.Equal("111000", Hearts(game));
 
@@ -109,7 +109,7 @@ public class RuleTests
 		bin = gc.SpawnRecycledObstacle(false);
 		bin.transform.position = new Vector3(jack.position.x + 20f, -225f, 0f);
 		game.Run("wait 0.1");
-		Assert.Equal(points + 50, int.Parse(Text(game, "Points")));
+		Assert.Equal(points + 50, game.Points);
 		Assert.True(bin.renderer.enabled);
 		Assert.Equal("110001", Hearts(game));
 	}
@@ -260,11 +260,6 @@ public class RuleTests
 	{
 		for (int i = 0; i < times; i++)
 			action();
-	}
-
-	static string Text(Game game, string name)
-	{
-		return game.Live(name).GetComponent<TextMesh>().text;
 	}
 
 	// Which of Heart1-3, SmallHeart1-3 show, as 1 and 0
