@@ -141,7 +141,7 @@ public static class Scenes
 		menu.tag = "MainMenuControl";
 		MenuController mc = menu.AddComponent<MenuController>();
 		mc.MainMenuGUIPrefab = Menu();
-		mc.ParticlePrefab = Host.Prefab(Sprite("Particles", null, 0f, 200f, 50f));
+		mc.ParticlePrefab = Host.Prefab(Obj("Particles", null, 0f, 200f, 50f));
 		mc.ParticlePrefab.AddComponent<ParticleSystem>();
 		mc.MainGameGUIPrefab = Game();
 	}
@@ -564,7 +564,7 @@ public static class Scenes
 		a.OrbSpawnRate = 0.5f;
 		a.ObstacleSpawnRate = 0.4f;
 		a.HeartSpawnRate = 0.5f;
-		a.PowerupSpawnRate = 0.3f;
+		a.PowerupSpawnRate = 0.8f;
 		a.OrbPositionStore = Spots(t, "LowOrb", -185f, 620f, 1060f, 1480f);
 		a.HighOrbPositionStore = Spots(t, "HighOrb", 0f, 700f, 1000f, 1300f);
 		a.ObstaclePositionStore = Spots(t, "ObstacleSpot", -225f, 860f, 1280f);

@@ -34,7 +34,8 @@ public class JobTests
 		game.Run("wait 2");
 		Assert.Equal(1, Application.loadedLevel);
 		Assert.True(game.Logged("Game Center: signed in"));
-		game.Run("wait 5");
+		// 2.5 s on the menu, then 1 s of fading out
+		game.Run("wait 2.8");
 		Assert.Null(game.Live("Splash"));
 	}
 
@@ -359,7 +360,9 @@ public class JobTests
 	public void Death()
 	{
 		Game game = new Game();
-		game.StartGame();
+		game.Run("wait 5", "click Play");
+		Assert.True(game.Until(() => game.Live("Jack") != null, 1));
+		float start = Time.timeSinceLevelLoad;
 		// left alone, Jack runs into whatever comes until his last heart goes
 		Assert.True(game.Until(() => game.Health == 0, 20));
 		Assert.NotNull(game.Shown("Dying"));
@@ -368,7 +371,8 @@ public class JobTests
 		Assert.Null(game.Live("StatsScreen"));
 		game.Run("wait 0.2");
 		Assert.Equal(game.Text("Points"), game.Text("Score"));
-		Assert.Equal(Mathf.Round(Time.timeSinceLevelLoad) + "s", game.Text("Time"));
+		// the seconds of this game, up to the stats screen
+		Assert.InRange(float.Parse(game.Text("Time").TrimEnd('s')), Time.timeSinceLevelLoad - start - 1f, Time.timeSinceLevelLoad - start);
 		Assert.Equal("0 TIME(S)", game.Text("Escapes"));
 		string score = game.Text("Score");
 		game.Run("wait 2", "click Close", "click Menu", "wait 1", "click Scores");

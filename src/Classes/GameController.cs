@@ -417,7 +417,8 @@ public class GameController : MonoBehaviour
         }
 
         Debug.Log("ACHIEVEMENT UNLOCKED: " + id);
-        GameCenterScript.ReportNewAchievement(GetAchievementName(id));
+        if (GameCenterScript != null)
+            GameCenterScript.ReportNewAchievement(GetAchievementName(id));
 
         switch (id)
         {
@@ -534,7 +535,8 @@ public class GameController : MonoBehaviour
         StatsScreenInstance.transform.parent = StatsScreenParent;
         StatsScreenInstance.transform.localPosition = Vector3.zero;
 
-        GameCenterScript.SavePointsToGameCenter(CurrentPoints);
+        if (GameCenterScript != null)
+            GameCenterScript.SavePointsToGameCenter(CurrentPoints);
     }
 
     public void PlayerIsDead()
@@ -630,14 +632,16 @@ public class GameController : MonoBehaviour
     {
         SetCrosshairVisible(false);
         IsPaused = true;
-        AdvertScript.Show();
+        if (AdvertScript != null)
+            AdvertScript.Show();
     }
 
     public void UnpauseGame()
     {
         SetCrosshairVisible(true);
         IsPaused = false;
-        AdvertScript.Hide();
+        if (AdvertScript != null)
+            AdvertScript.Hide();
     }
 
     #endregion

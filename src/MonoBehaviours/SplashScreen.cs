@@ -40,7 +40,7 @@ public class SplashScreen : MonoBehaviour
 				if(renderer.material.color == Color.white)
 				{
 					State = SplashScreenState.Delay;
-					StartTime = Time.timeSinceLevelLoad;
+					StartTime = 0f; // the level loaded below starts its clock again
 					
 					// Just stop here yo
 					Application.LoadLevel(1);

@@ -59,7 +59,7 @@ public class StatsScreenControl : MonoBehaviour
 	void Start()
 	{
 		ScoreText.text = GameControlScript.GetPoints().ToString();
-		TimeText.text = Mathf.Round(Time.timeSinceLevelLoad).ToString() + "s";
+		TimeText.text = Mathf.Round(Time.timeSinceLevelLoad - GameControlScript.ReturnLevelStartTime()).ToString() + "s";
 		
 		EscapeText.text = (GameControlScript.GameLoop_Return() - 1).ToString() + " TIME(S)";
 		

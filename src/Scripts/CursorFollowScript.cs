@@ -94,6 +94,6 @@ public class CursorFollowScript : MonoBehaviour
 		Gizmos.color = Color.white;
 		
 		if(UseBoundaries)
-			Gizmos.DrawWireCube(new Vector3(WorldBoundaries.x, WorldBoundaries.y, 0), new Vector3(WorldBoundaries.width, WorldBoundaries.height, 10));
+			Gizmos.DrawWireCube(new Vector3(WorldBoundaries.x + WorldBoundaries.width / 2f, WorldBoundaries.y + WorldBoundaries.height / 2f, 0), new Vector3(WorldBoundaries.width, WorldBoundaries.height, 10));
 	}
 }

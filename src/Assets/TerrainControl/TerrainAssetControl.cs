@@ -127,7 +127,7 @@ public class TerrainAssetControl : MonoBehaviour
 			return;
 		}
 		
-		if (Random.value < PowerupSpawnRate)
+		if (Random.value >= PowerupSpawnRate)
 		{
 			return;
 		}

@@ -119,7 +119,7 @@ public class PickupControlTwo : MonoBehaviour
             OnDeathParticles.Play();
         }
 
-        DefaultAnimation.renderer.enabled = false;
+        if (DefaultAnimation != null) { DefaultAnimation.renderer.enabled = false; }
         if (AdditionalDisplay != null) { AdditionalDisplay.enabled = false; }
         if (DefaultParticles != null) { DefaultParticles.Clear(); }
 
@@ -220,7 +220,7 @@ public class PickupControlTwo : MonoBehaviour
                     DefaultAnimation.Play();
                     if (AdditionalSoundPlayed == false)
                     {
-                        AdditionalNinjaSound.Play();
+                        if (AdditionalNinjaSound != null) { AdditionalNinjaSound.Play(); }
                         AdditionalSoundPlayed = true;
                     }
                 }
@@ -232,7 +232,7 @@ public class PickupControlTwo : MonoBehaviour
                     DefaultAnimation.Play();
                     if (AdditionalSoundPlayed == false)
                     {
-                        AdditionalNinjaSound.Play();
+                        if (AdditionalNinjaSound != null) { AdditionalNinjaSound.Play(); }
                         AdditionalSoundPlayed = true;
                     }
                 }

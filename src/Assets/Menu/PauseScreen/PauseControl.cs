@@ -24,6 +24,7 @@ public class PauseControl : MenuButton
 		Paused = false;
 
 		Time.timeScale = 1;
+		AudioListener.pause = false;
 		
 		Destroy(gameObject);
 	}
