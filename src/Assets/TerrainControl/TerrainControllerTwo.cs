@@ -163,7 +163,7 @@ public class TerrainControllerTwo : MonoBehaviour {
 	
 	protected void SpawnTransitionObject()
 	{
-		float BufferAsTerrainMinus1024Is2047IwantSTART = 2048f;
+		float TransitionStartX = 2048f;
 		
 		GameControlScript.ObstaclesDestroyDistance(1024f); // destroy all obstacles one terrain to the left of centre
 
@@ -173,7 +173,7 @@ public class TerrainControllerTwo : MonoBehaviour {
 		if (CurrentSection == TerrainSection.Street)
 		{
 			vectorTemp = NearForegroundParent.position;
-			vectorTemp.x = BufferAsTerrainMinus1024Is2047IwantSTART;
+			vectorTemp.x = TransitionStartX;
 			
 			CurrentNearForeground = SpawnTerrainObject(TransitionToStreet, vectorTemp, NearForegroundParent,false);
 			
@@ -196,12 +196,12 @@ public class TerrainControllerTwo : MonoBehaviour {
 
 			// spawn new street
 			vectorTemp = BackgroundParent.position;
-			vectorTemp.x = BufferAsTerrainMinus1024Is2047IwantSTART + 1750f;
+			vectorTemp.x = TransitionStartX + 1750f;
 			CurrentBackground = SpawnTerrainObject(StreetBackground[0], vectorTemp, BackgroundParent, false);
 			ActiveBackgroundTerrain.Add(CurrentBackground);
 
 			vectorTemp = MidgroundParent.position;
-			vectorTemp.x = BufferAsTerrainMinus1024Is2047IwantSTART + 1750f;
+			vectorTemp.x = TransitionStartX + 1750f;
 			CurrentMidground = SpawnTerrainObject(StreetMidground[0], vectorTemp, MidgroundParent, false);
 			ActiveMidgroundTerrain.Add(CurrentMidground);
 		}
@@ -210,19 +210,19 @@ public class TerrainControllerTwo : MonoBehaviour {
 			// spawn transition objects
 
 			vectorTemp = NearForegroundParent.position;
-			vectorTemp.x = BufferAsTerrainMinus1024Is2047IwantSTART;
+			vectorTemp.x = TransitionStartX;
 			CurrentNearForeground = SpawnTerrainObject(TransitionToWoods, vectorTemp, NearForegroundParent, false);
 			ActiveNearForegroundTerrain.Add(CurrentNearForeground);
 
 			// spawn wood objects
 			
 			vectorTemp = BackgroundParent.position;
-			vectorTemp.x = BufferAsTerrainMinus1024Is2047IwantSTART + 1600f;
+			vectorTemp.x = TransitionStartX + 1600f;
 			CurrentBackground = SpawnTerrainObject(WoodsBackground[0], vectorTemp, BackgroundParent, false);
 			ActiveBackgroundTerrain.Add(CurrentBackground);
 
 			vectorTemp = MidgroundParent.position;
-			vectorTemp.x = BufferAsTerrainMinus1024Is2047IwantSTART + 1600f;
+			vectorTemp.x = TransitionStartX + 1600f;
 			CurrentMidground = SpawnTerrainObject(WoodsMidground[0], vectorTemp, MidgroundParent, false);
 			ActiveMidgroundTerrain.Add(CurrentMidground);
 		}
