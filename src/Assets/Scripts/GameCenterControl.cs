@@ -17,7 +17,7 @@ public class GameCenterControl : MonoBehaviour
 
 	}
 
-	public void Something(bool bVal)
+	public void IgnoreResult(bool bVal)
 	{
 
 	}
@@ -30,7 +30,7 @@ public class GameCenterControl : MonoBehaviour
 	public void Setup(bool bSuccess)
 	{
 		if (bDevMode){
-			GameCenterPlatform.ResetAllAchievements (Something);	
+			GameCenterPlatform.ResetAllAchievements (IgnoreResult);	
 		}
 		if (bSuccess) {
 			LoadAchievementDescriptions();
@@ -45,7 +45,7 @@ public class GameCenterControl : MonoBehaviour
 
 	public void SavePointsToGameCenter(int iPointsVal)
 	{
-		Social.ReportScore(iPointsVal, LeaderBoards, Something);
+		Social.ReportScore(iPointsVal, LeaderBoards, IgnoreResult);
 	}
 
 	public void OpenAchievements()
