@@ -625,7 +625,7 @@ public class GameController : MonoBehaviour
         EnemySpawnScript.DisableSpawnForSeconds(BalloonOnlyDuration);
 
         GameObject TutorialInstance = (GameObject)Instantiate(TutorialPrefab);
-        TutorialInstance.transform.parent = base.transform;
+        TutorialInstance.transform.parent = this.transform;
     }
 
     public void PauseGame()
@@ -691,7 +691,7 @@ public class GameController : MonoBehaviour
         PickupControlTwo PickupScript;
         for (int i = 0; i < ObjArray.Length; i++)
         {
-            TempObj = (GameObject)Instantiate(Prefabs[(int)UnityEngine.Random.Range(0, Prefabs.Length)]);
+            TempObj = (GameObject)Instantiate(Prefabs[UnityEngine.Random.Range(0, Prefabs.Length)]);
             DeactivateObject(TempObj);
 
             PickupScript = TempObj.GetComponent<PickupControlTwo>();
@@ -1098,9 +1098,9 @@ public class GameController : MonoBehaviour
 
     private void ShowPowerupDisplay(GameObject DisplayObj)
     {
-        GameObject Powerup_LaserInstance = (GameObject)Instantiate(DisplayObj);
-        Powerup_LaserInstance.transform.parent = StatsScreenParent;
-        Powerup_LaserInstance.transform.localPosition = Vector3.zero;
+        GameObject PowerupDisplayInstance = (GameObject)Instantiate(DisplayObj);
+        PowerupDisplayInstance.transform.parent = StatsScreenParent;
+        PowerupDisplayInstance.transform.localPosition = Vector3.zero;
     }
 
     protected void SpawnLaserGun()
