@@ -603,7 +603,7 @@ public class PlayerControlScript : MonoBehaviour
                 IsJumping = false;
                 break;
 
-            case ("Enemy"):
+            case "Enemy":
                 {
                     EnemyScript enemyScript = collision.gameObject.GetComponent<EnemyScript>();
                     enemyScript.OnPlayerHit();

@@ -5,6 +5,6 @@ public class CreditsScreenControl : MenuButton
 	
 	protected override void Callback()
 	{
-		UnityEngine.Object.Destroy(gameObject);
+		Destroy(gameObject);
 	}
 }
