@@ -76,8 +76,7 @@ public class TerrainAssetControl : MonoBehaviour
 			Obj.transform.parent = transform;
 			Obj.transform.localPosition = tTrans.localPosition;
 
-			PowerupBounceScript tempBounceScript = Obj.GetComponent<PowerupBounceScript>();
-			tempBounceScript.StartHeight = tTrans.localPosition.y;
+			Obj.GetComponent<PowerupBounceScript>().StartHeight = tTrans.localPosition.y;
 		}
 	}
 	
@@ -90,8 +89,7 @@ public class TerrainAssetControl : MonoBehaviour
 			Obj.transform.parent = transform;
 			Obj.transform.localPosition = tTrans.localPosition;
 
-			PowerupBounceScript tempBounceScript = Obj.GetComponent<PowerupBounceScript>();
-			tempBounceScript.StartHeight = tTrans.localPosition.y;
+			Obj.GetComponent<PowerupBounceScript>().StartHeight = tTrans.localPosition.y;
 		}
 	}
 	
@@ -104,8 +102,7 @@ public class TerrainAssetControl : MonoBehaviour
 			Obj.transform.parent = transform;
 			Obj.transform.localPosition = tTrans.localPosition;
 
-			PowerupBounceScript tempBounceScript = Obj.GetComponent<PowerupBounceScript>();
-			tempBounceScript.StartHeight = tTrans.localPosition.y;
+			Obj.GetComponent<PowerupBounceScript>().StartHeight = tTrans.localPosition.y;
 		}
 	}
 	
@@ -169,8 +166,7 @@ public class TerrainAssetControl : MonoBehaviour
 				}
 			}
 			
-			PowerupBounceScript tempBounceScript = newLetter.GetComponent<PowerupBounceScript>();
-			tempBounceScript.StartHeight = PowerupPosition.localPosition.y;
+			newLetter.GetComponent<PowerupBounceScript>().StartHeight = PowerupPosition.localPosition.y;
 		}
 	}
 }

@@ -25,9 +25,7 @@ public class TutorialControl : MonoBehaviour
 	
 	void Start ()
 	{
-		GameObject GameControlTemp = GameObject.FindWithTag("GameController");
-		
-		GameControlScript = GameControlTemp.GetComponent<GameController>();
+		GameControlScript = GameObject.FindWithTag("GameController").GetComponent<GameController>();
 		
 		// if the player wants to skip the tutorial, destroy this instance
 		if (PlayerPrefs.GetInt("DisableTutorial", 0) == 1)

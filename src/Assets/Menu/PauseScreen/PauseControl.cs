@@ -57,8 +57,7 @@ public class PauseControl : MenuButton
 		
 		AudioListener.pause = true;
 		
-		Transform TempTransform = PauseObject.transform.Find("ResumeButton");
-		TempTransform.GetComponent<ResumeButtonDirect>().PauseScript = this;
+		PauseObject.transform.Find("ResumeButton").GetComponent<ResumeButtonDirect>().PauseScript = this;
 	
 		GameControlScript.PauseGame();
 	}
