@@ -129,9 +129,9 @@ public class TerrainAssetControl : MonoBehaviour
 			return;
 		}
 		
-		JackPowerup enumResult = GameControlScript.CanSpawnLetter();
+		JackPowerup newPowerup = GameControlScript.CanSpawnLetter();
 
-		if (enumResult != JackPowerup.None_00) // if a letter was found, then that letter can spawn
+		if (newPowerup != JackPowerup.None_00) // if a letter was found, then that letter can spawn
 		{
 			GameObject newLetter = (GameObject)Instantiate(PowerupPrefab, PowerupPosition.position, Quaternion.identity);
 			newLetter.transform.parent = transform;
@@ -142,7 +142,7 @@ public class TerrainAssetControl : MonoBehaviour
 
 			GameControlScript.LettersAdd(newLetter);
 			
-			switch (enumResult)
+			switch (newPowerup)
 			{
 				case JackPowerup.LaserGun_01:
 				{
